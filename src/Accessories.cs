@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class Accessories : ScriptableObject 
+{
+    public AccessoriesType accessoriesType;
+    public Sprite sprite;
+}

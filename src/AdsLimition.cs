@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class AdsLimition : ScriptableObject
+{
+    public int timeLimitAds;
+}

@@ -1,0 +1,7 @@
+using UnityEngine; 
+
+[CreateAssetMenu]
+public class TestThing : Thing
+{
+    public int a;
+}

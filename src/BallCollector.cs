@@ -49,13 +49,13 @@ public class BallCollector : MonoBehaviour
         ballCollect.gameObject.SetActive(false);
 
         // The last ball back ends the turn. A new turn starts and the time scale returns to
-        // normal. In NORMAL mode the finished level is scored, and only a better star count is
+        // normal. In Level mode the finished level is scored, and only a better star count is
         // saved.
         if (Singleton<BallList>.Instance.activeBalls.Count == 0)
         {
             Singleton<EventManager>.Instance.QueueEvent(new NewTurnEvent());
             Time.timeScale = 1.0f;
-            if (Singleton<BlockManager>.Instance.gameMode.mode == GameMode.NORMAL)
+            if (Singleton<BlockManager>.Instance.gameMode.mode == Mode.Level)
             {
                 if (Singleton<BlockManager>.Instance.isClearAllBlock() && Singleton<BlockSpawner>.Instance.isSpawnAllLineInLevel())
                 {

@@ -53,9 +53,9 @@ public class PoolingSystem : Singleton<PoolingSystem>
         {
             var go = Instantiate(poolObject._prefabGameObject, poolObject._prefabGameObject.transform.position, Quaternion.identity);
             go.transform.SetParent(transform);
+            go.SetActive(false);
             AddHelperPool(go);
             go.GetComponent<HelpPoolObject>().Type = poolObject.ID;
-            go.SetActive(false);
             poolObject._inActiveList.Add(go);
         }
         return poolObject;

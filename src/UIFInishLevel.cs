@@ -29,6 +29,7 @@ public class UIFInishLevel : MonoBehaviour
     public void NextLevel()
     {
         Singleton<BlockManager>.Instance.gameMode.levelSelected++;
+        SaveData.SetCurrentLevel(Singleton<BlockManager>.Instance.gameMode.levelSelected);
         SceneManager.LoadScene("MainGame");
     }
     

@@ -1,0 +1,1 @@
+public enum ReWardType { BALL, GEM, KILL_ROW }

@@ -12,9 +12,9 @@ using Random = UnityEngine.Random;
 
 /// <summary>
 /// Each test starts the program from nothing, with its own persistent-data folder, and plays it
-/// with the host's commands.
+/// with the host's commands. An exception that the engine logged fails the test.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     readonly StringWriter output = new StringWriter();
 
@@ -23,6 +23,12 @@ public abstract class GameTest
         Console.SetOut(output);
         Application.persistentDataPath = Directory.CreateTempSubdirectory("tests").FullName;
         Scenes.Start();
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
+        Assert.DoesNotContain("Error: ", Printed);
     }
 
     protected string Printed => output.ToString();

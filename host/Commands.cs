@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using DG.Tweening;
@@ -152,7 +153,7 @@ public static class Commands
         for (int row = 1; board != null && row <= Math.Max(BlockManager.DEADLINE_ROW, board.lines.Count); row++)
         {
             string[] cells = Enumerable.Repeat(".", BlockManager.LINE_WIDTH).ToArray();
-            foreach (GameObject item in row <= board.lines.Count ? board.lines[row - 1] : new System.Collections.Generic.List<GameObject>())
+            foreach (GameObject item in row <= board.lines.Count ? board.lines[row - 1] : new List<GameObject>())
             {
                 Block block = item.GetComponent<Block>();
                 cells[BlockManager.GetPositionInLine(item)] = block != null ? block.point.ToString() : "+";

@@ -65,6 +65,12 @@ public static class Scenes
             AdsManager ads = Add<AdsManager>("AdsManager");
             ads.adsLimition = ScriptableObject.CreateInstance<AdsLimition>();
             ads.adsLimition.timeLimitAds = 30;
+            ads.RewardIDAndroid = "rewarded-android";
+            ads.RewardIDIOS = "rewarded-ios";
+            ads.InterstitialAndroidAdUnityID = "interstitial-android";
+            ads.InterstitialIOSAdUnityID = "interstitial-ios";
+            ads.BannerAndroidAdUnityID = "banner-android";
+            ads.BannerIOSAdUnityID = "banner-ios";
             SoundManager sound = Add<SoundManager>("SoundManager");
             sound.musicSource = sound.gameObject.AddComponent<AudioSource>();
             sound.musicSource.clip = new AudioClip { name = "Music" };

@@ -26,7 +26,7 @@ public class AdsManager : Singleton<AdsManager>
     }
     private void RequestRewardedVideo()
     {
-        string adUnitId = "YOUR_REWARDED_AD_UNIT_ID";
+        string adUnitId = Application.platform == RuntimePlatform.Android ? RewardIDAndroid : RewardIDIOS;
         AdRequest request = new AdRequest.Builder()
             .Build();
         admobVideo.LoadAd(request, adUnitId);
@@ -70,7 +70,7 @@ public class AdsManager : Singleton<AdsManager>
 
     public void RequestBanner()
     {
-        string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        string adUnitId = Application.platform == RuntimePlatform.Android ? BannerAndroidAdUnityID : BannerIOSAdUnityID;
 
         // Clean up banner ad before creating a new one.
         HideBanner();
@@ -113,8 +113,13 @@ public class AdsManager : Singleton<AdsManager>
 
     private void RequestInterstitial()
     {
-        string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+        string adUnitId = Application.platform == RuntimePlatform.Android ? InterstitialAndroidAdUnityID : InterstitialIOSAdUnityID;
 
+        // Release the previous interstitial before creating a new one.
+        if (interstitialAd != null)
+        {
+            interstitialAd.Destroy();
+        }
         // Initialize an InterstitialAd.
         interstitialAd = new InterstitialAd(adUnitId);
         // Create an empty ad request.

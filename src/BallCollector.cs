@@ -11,6 +11,11 @@ public class BallCollector : MonoBehaviour
         for (int i = 0; i < list.Count; i++)
         {
             var ball = list[i];
+            // A ball whose collider is already off is on its way from an earlier call.
+            if (!ball.GetComponent<Collider2D>().enabled)
+            {
+                continue;
+            }
             // The collider is off while tweening so the ball neither hits blocks nor collides with
             // this collector. Collect is called directly on arrival instead.
             ball.GetComponent<Collider2D>().enabled = false;

@@ -14,6 +14,10 @@ public class ThingDisabler : MonoBehaviour
 
     public void DisableRandom()
     {
+        if (Set.Items.Count == 0)
+        {
+            return;
+        }
         int rand = Random.Range(0, Set.Items.Count);
         Set.Items[rand].gameObject.SetActive(false);
     }

@@ -10,6 +10,11 @@ public class UIButtonSound : MonoBehaviour
         thisButton.onClick.AddListener(PlaySound);
     }
 
+    private void OnDisable()
+    {
+        thisButton.onClick.RemoveListener(PlaySound);
+    }
+
     void PlaySound()
     {
         SoundManager.PlaySFX("ButtonClick");

@@ -91,7 +91,7 @@ public class UIManager : Singleton<UIManager>
             SaveData.SetBestScore(Singleton<BlockManager>.Instance.score);
         }
         scoreGameOverText.text = string.Empty + Singleton<BlockManager>.Instance.score;
-        bestScoreGameOverText.text = string.Empty + bestScore;
+        bestScoreGameOverText.text = string.Empty + SaveData.GetBestScore();
         Time.timeScale = 0;
         GameOverUI.SetActive(true);
     }

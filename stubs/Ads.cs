@@ -1,6 +1,6 @@
 // Stand-ins for the ad SDKs (GoogleMobileAds.Api, UnityEngine.Advertisements). No ad service is
-// reached: an ad loads at once, and each ad prints what it shows. A loaded rewarded video or
-// interstitial is used up when shown.
+// reached: an ad loads at once, and each ad prints what it shows and the unit it was loaded for. A
+// loaded rewarded video or interstitial is used up when shown.
 using System;
 using UnityEngine;
 
@@ -39,7 +39,8 @@ namespace GoogleMobileAds.Api
 
     public class FullScreenAd
     {
-        bool loaded;
+        protected bool loaded;
+        protected string unit;
 
         public bool IsLoaded()
         {
@@ -54,7 +55,7 @@ namespace GoogleMobileAds.Api
         protected void UseUp(string what)
         {
             loaded = false;
-            Debug.Log("Ad: " + what);
+            Debug.Log("Ad: " + what + " (" + unit + ")");
         }
     }
 
@@ -69,6 +70,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
+            unit = adUnitId;
             Load();
         }
 
@@ -87,6 +89,7 @@ namespace GoogleMobileAds.Api
     {
         public InterstitialAd(string adUnitId)
         {
+            unit = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
@@ -98,14 +101,21 @@ namespace GoogleMobileAds.Api
         {
             UseUp("interstitial");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 
     public class BannerView
     {
         bool shown;
+        readonly string unit;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
+            unit = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
@@ -115,7 +125,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             shown = true;
-            Debug.Log("Ad: banner shown");
+            Debug.Log("Ad: banner shown (" + unit + ")");
         }
 
         public void Destroy()

@@ -16,6 +16,11 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            calls.Remove(call);
+        }
+
         public void Invoke()
         {
             new List<UnityAction>(calls).ForEach(call => call());

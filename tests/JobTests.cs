@@ -103,7 +103,7 @@ public class JobTests : GameTest
     public void MainMenuGivesGemsPlaysMusicByTheSettingAndOpensBothModes()
     {
         Assert.Equal(1000, SaveData.GetGem());
-        Assert.Contains("Ad: banner shown", Printed);
+        Assert.Contains("Ad: banner shown (banner-android)", Printed);
         Assert.False(Find<SoundManager>().musicSource.mute);
         SaveData.TurnOffSound();
         Run("load MainMenu");
@@ -194,8 +194,9 @@ public class JobTests : GameTest
     {
         Run("press Play", "press Fast");
         Assert.Equal(3, Time.timeScale);
-        Run("shoot 0 5", "wait 0.4", "press FastCollect", "wait 0.2");
+        Run("shoot 0 5", "wait 0.4", "press FastCollect", "press FastCollect", "wait 0.2");
         Assert.Empty(Find<BallList>().activeBalls);
+        Assert.Equal(10, Find<BallList>().pool.Count);
         Assert.Equal(2, Board.Count);
         Assert.Equal(1, Time.timeScale);
     }
@@ -217,7 +218,7 @@ public class JobTests : GameTest
         Assert.False(ui.GameOverUI.activeSelf);
         Turn();
         Assert.True(ui.GameOverUI.activeSelf);
-        Assert.Equal(("1", "0", 1, 0f), (Text("GameOverScore"), Text("GameOverBest"), SaveData.GetBestScore(), Time.timeScale));
+        Assert.Equal(("1", "1", 1, 0f), (Text("GameOverScore"), Text("GameOverBest"), SaveData.GetBestScore(), Time.timeScale));
     }
 
     [Fact]
@@ -315,6 +316,7 @@ public class JobTests : GameTest
     {
         Run("press Play", "press AdBall");
         Assert.Equal("Total Balls : 11", Text("BallCount"));
+        Assert.Contains("Ad: rewarded video (rewarded-android)", Printed);
         Run("press AdGem");
         Assert.Equal("Ads Not Ready !", Text("NotifyText"));
         Run("wait 31", "press AdGem");
@@ -331,7 +333,7 @@ public class JobTests : GameTest
     public void InterstitialsShowAtGameStartAndLevelFinish()
     {
         Run("press Play");
-        Assert.Contains("Ad: interstitial", Printed);
+        Assert.Contains("Ad: interstitial (interstitial-android)", Printed);
         Run("set platform ios", "press Pause", "press Home", "press Levels", "press Level1");
         Run("shoot 0 5", "wait 1.1", "hit 1 0", "hit 1 6", "land", "wait 0.1");
         Assert.Equal(2, Printed.Split('\n').Count(line => line.Contains("Ad: default placement")));
@@ -340,9 +342,12 @@ public class JobTests : GameTest
     [Fact]
     public void SoundButtonTogglesTheSavedSettingMusicAndIcon()
     {
+        GameObject sound = Named("Sound");
+        sound.SetActive(false);
+        sound.SetActive(true);
         Run("press Sound");
         Assert.Equal((false, true, "soundMute"), (SaveData.IsSoundOn(), Find<SoundManager>().musicSource.mute, Sprite("Sound")));
-        Assert.Contains("Sound: ButtonClick", Printed);
+        Assert.Single(Printed.Split('\n'), line => line.Contains("Sound: ButtonClick"));
         Run("press Sound");
         Assert.Equal((true, false, "soundOn"), (SaveData.IsSoundOn(), Find<SoundManager>().musicSource.mute, Sprite("Sound")));
     }
@@ -390,7 +395,7 @@ public class JobTests : GameTest
         Assert.Equal("There are 4 things.", Text("Monitor"));
         Run("press DisableRandom");
         Assert.Equal("There are 3 things.", Text("Monitor"));
-        Run("press DisableAll");
+        Run("press DisableAll", "press DisableRandom");
         Assert.Equal("There are 0 things.", Text("Monitor"));
         Assert.Null(Find<Thing>());
     }
